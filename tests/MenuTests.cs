@@ -29,15 +29,16 @@ public class MenuTests : Play
     public void MenuStartsALevelPlaysTheIntroAndQuits()
     {
         Enter(1);
-        Game.enemiesKilled = 4;
-        Menu.LoadSceneByIndex(2);
-        Assert.Equal((2, 0), (Game.startLvl, Game.enemiesKilled));
-
         Menu.PlayIntro();
         Assert.Equal(1, Game.startLvl);
         Assert.True(GameObject.Find("Intro").activeSelf);
         Menu.Quit();
         Assert.True(Host.QuitRequested);
+
+        Game.enemiesKilled = 4;
+        Menu.LoadSceneByIndex(2);
+        Host.Step();
+        Assert.Equal((2, 0, 3), (Game.startLvl, Game.enemiesKilled, Scene));
     }
 
     [Fact]
@@ -58,8 +59,15 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void PlayVideoPlaysTheMovieThenLoadsTheMenuOutsideIt()
+    public void PlayVideoPlaysTheMovieThenLoadsLevelOneOrTheMenu()
     {
+        Enter(1);
+        Find<MainMenuManagement>("MainMenu").PlayIntro();
+        Host.Run(3);
+        Assert.Equal(1, Scene);
+        Host.Run(0.1f);
+        Assert.Equal(2, Scene);
+
         Host.Load(0);
         var video = Scenes.Make("Video");
         var image = video.AddComponent<RawImage>();
