@@ -17,6 +17,7 @@ public static class Scenes
             int number = level;
             Host.AddScene(level + 1, () => Level(number));
         }
+        Host.AddScene(5, Tutorial);
         Host.AddPrefab("SmallDart", Dart("SmallDart", 10, 40));
         Host.AddPrefab("BigDart", Dart("BigDart", 25, 30));
     }
@@ -90,6 +91,70 @@ public static class Scenes
         Solid<TreesLeaves>(tree, "leaves", Make("Leaves", active: false).AddComponent<ParticleSystem>());
         Enemy("Enemy 1", 1, 50, subject, levelMan);
         Enemy("Enemy 2", 2, 150, subject, levelMan);
+        if (number == 3) Boss(subject);
+    }
+
+    // Level 3's end: the warning, the octopus behind its sight with eight tentacles, the boss door,
+    // the ending by kills and the thanks screen.
+    static void Boss(GameObject subject)
+    {
+        var warning = Make("BossAhead", x: 160);
+        warning.AddComponent<AudioSource>();
+        Solid<BossAhead>(warning);
+        var door = Make("BossDoor", x: 195);
+        door.AddComponent<Animator>();
+        door.AddComponent<AudioSource>();
+        door.AddComponent<AudioSource>();
+        var sight = Make("OctoSight", x: 170);
+        sight.AddComponent<AudioSource>();
+        sight.AddComponent<AudioSource>();
+        Solid<OctoSight>(sight, "octoIntro", Make("OctoIntro", active: false));
+        var octopus = Make("Octopus", sight, x: 10);
+        octopus.AddComponent<Animator>();
+        var brain = Make("OctoAI", octopus);
+        brain.AddComponent<AudioSource>();
+        brain.AddComponent<AudioSource>();
+        Add<OctoAI>(brain, "subject", subject, "damage", 15, "door", door.AddComponent<DoorSound>());
+        for (int i = 0; i < 8; i++)
+        {
+            var arm = Make("Octo Arm " + i, brain, tag: "Tentacle");
+            Solid<OctoTentacle>(arm, "health", 40, "blood", Make("Blood", arm).AddComponent<ParticleSystem>());
+        }
+        Solid<EndOfTheGame>(Make("End", x: 200), "rocks", Make("Rocks", active: false), "bars", Make("Bars", active: false),
+            "endingCrushed", Make("EndingCrushed", active: false).AddComponent<Canvas>(),
+            "endingCaptured", Make("EndingCaptured", active: false).AddComponent<Canvas>(), "subject", subject);
+        Animator Shown(string name) => Make(name, active: false).AddComponent<Animator>();
+        Animator thanks = Shown("Thanks"), title = Shown("Title"), quitText = Shown("QuitText"),
+            quit = Shown("QuitButton"), restart = Shown("RestartButton");
+        Solid<LevelEndExit>(Make("LevelEnd", x: 210), "blackImage", Make("BlackImage").AddComponent<Animator>(),
+            "thxTextAnim", thanks, "thxText", thanks.gameObject, "quitTextAnim", quitText, "quitText", quitText.gameObject,
+            "no205Anim", title, "no205", title.gameObject, "quitButtonAnim", quit, "quitButton", quit.gameObject,
+            "restartButtonAnim", restart, "restartButton", restart.gameObject, "subject", subject);
+    }
+
+    // The tutorial: a text for each step, the barrel, the stalactite, the obstacle and the glass.
+    static void Tutorial()
+    {
+        var levelMan = Player(new[] { new Vector3(0, 0, 0) }, out var subject);
+        Solid<Ground>(Make("Ground", y: -3));
+        var fields = new List<object>();
+        foreach (var text in new[] { "Intro", "Movement", "Jump", "Health", "Crouch", "Walk", "TailAttack", "JumpAttack",
+            "GP", "GP2", "GPattack", "GPattack2", "obstacles", "obstacles2", "end", "glassText" })
+        {
+            fields.Add(text);
+            fields.Add(Make(text + " Text", active: false));
+        }
+        var barrel = Make("Barrel", x: 10, active: false);
+        Solid<Barrel>(barrel, "levelman", levelMan);
+        var pieces = Make("StalactitePieces", x: -17, active: false);
+        var stalactite = Make("Stalactite", x: -17, y: 5, active: false);
+        Solid<Breakable>(stalactite, "pieces", pieces);
+        fields.AddRange(new object[] { "barrel", barrel, "subject", subject, "stalagnate", stalactite, "stalagnatePieces", pieces,
+            "obstacle", Make("Obstacle", x: -10), "glass", Make("Glass", active: false),
+            "shatteredGlass", Make("ShatteredGlass", active: false) });
+        var guide = Make("HowToPlay");
+        guide.AddComponent<AudioSource>();
+        Add<HTP>(guide, fields.ToArray());
     }
 
     // The level manager with its canvases and HUD, the subject, the GP attack field and the camera.
