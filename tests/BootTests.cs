@@ -25,7 +25,8 @@ public class BootTests : Play
         Host.Load(1);
         Assert.Equal((1, 2, 3), (Game.lastCheckpoint, Game.startLvl, Game.enemiesKilled));
 
-        File.WriteAllText(Progress, "2");
+        Host.Load(3);
+        Assert.Equal("2", File.ReadAllText(Progress));
         Host.Reset();
         Scenes.Register();
         Host.Load(0);

@@ -1,20 +1,8 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class LevelTests : Play
 {
-    [Fact]
-    public void LevelLoadSavesTheProgressThatTheNextRunReads()
-    {
-        Enter(3);
-        Assert.Equal("2", File.ReadAllText(Progress));
-        Host.Reset();
-        Scenes.Register();
-        Host.Load(0);
-        Assert.Equal(2, Game.maxLvl);
-    }
-
     [Fact]
     public void LevelStartsAndPausesOnCancel()
     {
@@ -35,6 +23,8 @@ public class LevelTests : Play
         Assert.Equal(1, Time.timeScale);
         Assert.True(Subject.GetComponent<SubjectControls>().keysEnabled);
 
+        Scenes.Enter(GameObject.Find("1"), GameObject.Find("Barrel"));
+        Assert.Equal(0, Game.lastCheckpoint);
         Scenes.Enter(GameObject.Find("1"), Subject);
         Assert.Equal(1, Game.lastCheckpoint);
         Press("Cancel");
@@ -108,16 +98,6 @@ public class LevelTests : Play
         Assert.False(sounds[2].isPlaying);
         LevelMan.Quit();
         Assert.True(Host.QuitRequested);
-    }
-
-    [Fact]
-    public void CheckpointSavesOnlyForTheSubject()
-    {
-        Enter(2);
-        Scenes.Enter(GameObject.Find("1"), GameObject.Find("Barrel"));
-        Assert.Equal(0, Game.lastCheckpoint);
-        Scenes.Enter(GameObject.Find("1"), Subject);
-        Assert.Equal(1, Game.lastCheckpoint);
     }
 
     [Fact]

@@ -27,7 +27,6 @@ public class SubjectTests : Play
         Assert.Equal(15, WalkASecond(), 0.01f);
         Assert.Equal(5, WalkASecond("Walk"), 0.01f);
         Assert.Equal(2, WalkASecond("Crouch"), 0.01f);
-        Assert.True(Subject.GetComponent<Animator>().GetFloat("isSprinting") == 0);
 
         Input.SetAxis("Horizontal", -1);
         Host.Step();

@@ -22,7 +22,7 @@ public class TutorialTests : Play
         Enter(1);
         Find<MainMenuManagement>("MainMenu").LoadSceneByIndex(4);
         Host.Step();
-        Assert.Equal(5, Scene);
+        Assert.Equal((5, 0), (Scene, Game.maxLvl));
         Assert.NotNull(GameObject.Find("Intro Text"));
         Host.Run(1);
         Land();

@@ -37,11 +37,7 @@ namespace UnityEngine
             if (down) held.Add(buttonName); else held.Remove(buttonName);
         }
 
-        // null gives the axis back to its button.
-        public static void SetAxis(string axisName, float? value)
-        {
-            if (value.HasValue) axes[axisName] = value.Value; else axes.Remove(axisName);
-        }
+        public static void SetAxis(string axisName, float value) => axes[axisName] = value;
 
         public static void SetMouseButton(int button, bool down)
         {
