@@ -33,8 +33,8 @@ public static class Program
         var menu = Find("MainMenu").GetComponent<MainMenuManagement>();
         menu.showLevels();
         Host.Step();
-        foreach (var button in Find("LevelCanvas").GetComponentsInChildren<UnityEngine.UI.Button>())
-            Say($"level list: {button.name} {(button.interactable ? "unlocked" : "locked")}");
+        for (int level = 1; level <= 3; level++)
+            Say($"level list: level {level} {(Find("Level " + level).GetComponent<UnityEngine.UI.Button>().interactable ? "unlocked" : "locked")}");
 
         menu.LoadSceneByIndex(1);
         Host.Step();
