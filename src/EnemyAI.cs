@@ -130,7 +130,7 @@ public class EnemyAI : MonoBehaviour
         
         var childRenderers = transform.GetChild(0).GetChild(1).GetComponentsInChildren<Transform>();
         var childRenderers2 = transform.GetChild(0).GetChild(2).GetComponentsInChildren<Transform>();
-        var childRenderers3 = arm.GetComponentsInChildren<Transform>();
+        var childRenderers3 = arm.GetComponentsInChildren<Transform>(true);
         foreach(var renderer in childRenderers){
             var thisRenderer = renderer.GetComponent<SpriteRenderer>();
             thisRenderer.sortingOrder *= -1;
@@ -448,11 +448,16 @@ public class EnemyAI : MonoBehaviour
     }
 
     /// <summary>
-    /// A crush death. It halts the state machine, plays the ceiling animation, sound and blood, and
-    /// destroys the enemy after 1 second, counting the kill at that point.
+    /// A crush death, ignored once dead. It halts the state machine, plays the ceiling animation,
+    /// sound and blood, and destroys the enemy after 1 second, counting the kill at that point.
     /// </summary>
     public void HitCeiling()
     {
+        if (isDead)
+        {
+            return;
+        }
+        isDead = true;
         currentState = State.Die;
         sounds[1].Stop();
         if (gender == 2)

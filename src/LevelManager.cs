@@ -48,6 +48,7 @@ public class LevelManager : MonoBehaviour {
         if (Instance != null && gameObject != Instance.gameObject)
         {
             Destroy(gameObject);
+            return;
         }
 
         Instance = this;

@@ -43,6 +43,7 @@ public class MainMenuManagement : MonoBehaviour {
         else if (levelCanvas.activeInHierarchy)
         {
             levelCanvas.SetActive(false);
+            playButton.interactable = true;
         }
     }
 

@@ -129,6 +129,7 @@ public class OctoAI : MonoBehaviour {
     public void Die()
     {
         state = OctoState.Wait;
+        StopAllCoroutines();
         anim.SetTrigger("die");
         StartCoroutine(WaitAndDestroy(2.5f));
         door.OpenDoor();

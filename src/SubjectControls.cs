@@ -164,7 +164,7 @@ public class SubjectControls : MonoBehaviour {
 		GetComponent<CircleCollider2D> ().radius = 2.3f;
 		inAir = false;
 		thisAnimator.SetBool ("isJumping", false);
-		transform.rotation = new Quaternion (0, 0, 0, 0);
+		transform.rotation = Quaternion.identity;
 	}
 	
 	public void isJumping (){

@@ -66,8 +66,8 @@ namespace UnityEngine
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
-        public T[] GetComponentsInChildren<T>() =>
-            Tree().Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
+            Tree().Where(o => includeInactive || o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
         public T GetComponentInParent<T>()
         {
             for (var t = transform; !(t is null); t = t.parent)
@@ -147,6 +147,8 @@ namespace UnityEngine
             var coroutine = new Host.Coroutine(this, routine);
             if (coroutine.Advance()) Host.coroutines.Add(coroutine);
         }
+
+        public void StopAllCoroutines() => Host.coroutines.RemoveAll(coroutine => coroutine.owner == this);
 
         internal override Component CopyFor(GameObject owner)
         {
