@@ -12,7 +12,7 @@ public class PlayVideo : MonoBehaviour {
 
 	void Start()
 	{
-		GetComponent<UnityEngine.UI.RawImage>().texture = movie as MovieTexture;
+		GetComponent<UnityEngine.UI.RawImage>().texture = movie;
 		audio = GetComponent<AudioSource>();
 		audio.clip = movie.audioClip;
 		movie.Play();
@@ -29,11 +29,9 @@ public class PlayVideo : MonoBehaviour {
         }
         else {
             SceneManager.LoadScene(1);
+            if (Input.GetJoystickNames().Length == 0 || Input.GetJoystickNames()[0].Length == 0)
             {
-                if (Input.GetJoystickNames().Length == 0 || Input.GetJoystickNames()[0].Length == 0)
-                {
-                    Cursor.visible = true;
-                }
+                Cursor.visible = true;
             }
         }
     }
