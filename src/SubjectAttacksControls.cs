@@ -24,7 +24,7 @@ public class SubjectAttacksControls : MonoBehaviour {
 		body = transform.Find ("Body").gameObject;
 		tailAttack = transform.Find ("TailAttack").gameObject;
 		tail = body.transform.Find ("Tail").gameObject;
-		blobGlow = transform.Find ("Blob").gameObject.GetComponent<Transform>().GetChild(0).gameObject;
+		blobGlow = transform.Find ("Blob").GetChild(0).gameObject;
 	}
 	
 	// Update is called once per frame
