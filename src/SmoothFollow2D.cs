@@ -43,8 +43,7 @@ public class SmoothFollow2D : MonoBehaviour {
 		Vector3 newPos = new Vector3(pos.x, pos.y, transform.position.z);
 		float parallaxAmount = (newPos.x - transform.position.x) / 5;
 		transform.position = Vector3.Slerp(transform.position, newPos, Time.time);
-		Vector3 mm = new Vector3(background.position.x+parallaxAmount, background.position.y, background.position.z);
-		background.position = mm;
+		background.position = new Vector3(background.position.x+parallaxAmount, background.position.y, background.position.z);
 		totalBackground.GetComponent<Renderer>().material.mainTextureOffset = new Vector2(totalBackground.GetComponent<Renderer>().material.mainTextureOffset.x - parallaxAmount/110, 0);
 		
 		
