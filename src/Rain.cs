@@ -24,7 +24,7 @@ public class Rain : MonoBehaviour {
 
     // Update is called once per frame
     void Update() {
-        if (backRain.gameObject.activeInHierarchy)
+        if (backRain.activeInHierarchy)
         {
             if (timer >= 60) {
                 backRain.SetActive(false);
