@@ -18,10 +18,10 @@ public class GameManager : MonoBehaviour {
         music = GetComponent<AudioSource>();
 
         string dir = "No205_Data";
-        string project = dir + "\\progress.ini";
-        if (File.Exists(project))
+        string progressFile = dir + "\\progress.ini";
+        if (File.Exists(progressFile))
         {
-            maxLvl = int.Parse(File.ReadAllText(project));
+            maxLvl = int.Parse(File.ReadAllText(progressFile));
         }
     }
 

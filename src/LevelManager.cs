@@ -225,18 +225,18 @@ public class LevelManager : MonoBehaviour {
         }
 
         string dir = "No205_Data";
-        string project = dir + "\\progress.ini";
+        string progressFile = dir + "\\progress.ini";
         if (!Directory.Exists(dir))
         {
             Directory.CreateDirectory(dir);
         }
 
-        if (File.Exists(project))
+        if (File.Exists(progressFile))
         {
-            File.WriteAllText(project, gameMan.maxLvl.ToString());
+            File.WriteAllText(progressFile, gameMan.maxLvl.ToString());
         } else
         {
-            StreamWriter sw = File.CreateText(project);
+            StreamWriter sw = File.CreateText(progressFile);
             sw.Write(gameMan.maxLvl);
             sw.Close();
         }
